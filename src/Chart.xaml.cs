@@ -178,9 +178,8 @@ namespace Wpf.Controls
                 _canvasPadRight = (int)_additionalYAxes.Values.Sum(x => x.TotalWidth) + _yAxisLegendMargin;
             }
 
-            // The horizontal size uses Width while the vertical size uses ActualHeight, so the
-            // control expects an explicit width on the canvas.
-            _chartWidth = (int)outerCanvas.Width - _canvasPadLeft - _canvasPadRight;
+            // The canvas fills the control, so its laid-out size gives the plot area.
+            _chartWidth = (int)outerCanvas.ActualWidth - _canvasPadLeft - _canvasPadRight;
             _chartHeight = (int)outerCanvas.ActualHeight - _canvasPadTop - _canvasPadBottom;
 
             // Ranges are forced to at least 1 so the pixel conversions in GetXPos and GetYPos
@@ -234,6 +233,8 @@ namespace Wpf.Controls
             {
                 DrawChartLine(l.ChartPoints, l.Color, l.YAxisNumber, l.LineDashPattern, l.Thickness);
             }
+
+            DrawChartMarkers(Properties.Markers, 1);
 
             sw.Stop();
         }
@@ -316,7 +317,7 @@ namespace Wpf.Controls
 
             // Only the width is recalculated here; the height keeps the value from the last
             // DrawChartArea, which runs again on every size change.
-            _chartWidth = (int)outerCanvas.Width - _canvasPadLeft - _canvasPadRight;
+            _chartWidth = (int)outerCanvas.ActualWidth - _canvasPadLeft - _canvasPadRight;
             _chartClippingCanvas.Width = _chartWidth;
             _chartCanvas.Width = _chartWidth;
 
@@ -341,6 +342,8 @@ namespace Wpf.Controls
                 ChartLineInfo chartLine = chartLines[l];
                 DrawChartLine(chartLine.Data, chartLine.Color, chartLine.YAxisNumber, chartLine.LineDashPattern, chartLine.Thickness);
             }
+
+            DrawChartMarkers(Properties.Markers, 1);
 
             sw.Stop();
         }
@@ -389,7 +392,7 @@ namespace Wpf.Controls
 
         private void DrawTitle()
         {
-            AddText(outerCanvas, outerCanvas.Width / 2, 2, Properties.Title, fontSize: 12);
+            AddText(outerCanvas, outerCanvas.ActualWidth / 2, 2, Properties.Title, fontSize: 12);
         }
 
         public void DrawChartLine(IEnumerable<ChartPoint> data, Color color, int yAxisNumber = 1, IEnumerable<double> lineDashPattern = null, double thickness = 2)
@@ -459,9 +462,9 @@ namespace Wpf.Controls
             _xMin = Properties.XMin;
             _mainYAxisMin = Properties.MainYAxis.Min;
 
-            // Unlike DrawChartArea, these ranges are not forced to at least 1.
-            _xRange = Properties.XMax - Properties.XMin;
-            _mainYAxisRange = Properties.MainYAxis.Max - Properties.MainYAxis.Min;
+            // As in DrawChartArea, the ranges are forced to at least 1.
+            _xRange = Math.Max(Properties.XMax - Properties.XMin, 1);
+            _mainYAxisRange = Math.Max(Properties.MainYAxis.Max - Properties.MainYAxis.Min, 1);
 
             RedrawChart();
 

@@ -84,6 +84,11 @@ namespace Wpf.Controls
             // _needle2 exists only after DrawGauge. Hidden keeps the needle in the layout but not
             // drawn.
             gauge.SetNeedle2Visibility((bool)e.NewValue);
+            // A Needle2Value set while the needle was disabled is applied now.
+            if ((bool)e.NewValue)
+            {
+                gauge.SetNeelde2Value(gauge.Needle2Value);
+            }
         }
 
         public void SetNeedle2Visibility(bool isVisible)
@@ -106,8 +111,8 @@ namespace Wpf.Controls
         private static void OnNeedle2ValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var gauge = d as Gauge;
-            // A change made while needle 2 is disabled is not applied. Enabling it later leaves
-            // the needle where it was until the next value change.
+            // A change made while needle 2 is disabled is applied when it is enabled. The guard
+            // also keeps a value set before DrawGauge away from a needle that does not exist yet.
             if (gauge.EnableNeedle2)
             {
                 gauge.SetNeelde2Value((decimal)e.NewValue);

@@ -38,9 +38,10 @@ public partial class MainWindow : Window
         gauge.Properties.Units = "1/min";
         gauge.Properties.ScaleValueDevider = 1000;
         gauge.DrawGauge();
-        gauge.Value = 0;
         gauge.Needle2Value = 6000;
         gauge.EnableNeedle2 = true;
+        // The slider sets Value on the gauge and both indicators.
+        slider.Value = 2500;
 
         // The pagination only moves when its command sets CurrentPage.
         pagination.PageCommand = new PageCommand(page => pagination.CurrentPage = page);

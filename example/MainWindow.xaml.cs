@@ -28,7 +28,7 @@ public partial class MainWindow : Window
             EnableMeasurement = true
         };
 
-        // The gauge must be drawn before its Value, EnableNeedle2 and Needle2Value are set.
+        // Value, EnableNeedle2 and Needle2Value may be set before or after DrawGauge.
         gauge.Properties.BackgroundColor = Colors.Black;
         gauge.Properties.TicksColor = Colors.White;
         gauge.Properties.ScaleColor = Colors.White;

@@ -149,6 +149,7 @@ namespace Wpf.Controls
 
             _chartLines = [];
             _lines = [];
+            _additionalYAxes = [];
 
             _xMin = Properties.XMin;
             _mainYAxisMin = Properties.MainYAxis.Min;
@@ -333,10 +334,11 @@ namespace Wpf.Controls
 
             DrawYLegends();
 
-            // A copy is iterated because DrawChartLine appends to _chartLines again; the list is
-            // cleared first so each line is stored only once after the redraw.
+            // A copy is iterated because DrawChartLine appends to _chartLines and _lines again; both
+            // are cleared first so each line is stored only once, with its new polyline.
             List<ChartLineInfo> chartLines = _chartLines.ToList();
             _chartLines.Clear();
+            _lines.Clear();
             for (int l = 0; l < chartLines.Count; l++)
             {
                 ChartLineInfo chartLine = chartLines[l];
@@ -378,13 +380,14 @@ namespace Wpf.Controls
         private ChartYAxisDetails ScaleYAxis(ChartYAxis yAxis)
         {
             // The visible span shrinks with the zoom factor, so at a scale of 2 an axis with range
-            // 50 shows 25 units.
-            double currentRange = yAxis.Range / _scale;
+            // 50 shows 25 units. As in DrawChartArea, a range below 1 counts as 1, so a flat axis
+            // never gives a zero span or a division by zero.
+            double currentRange = Math.Max(yAxis.Range, 1) / _scale;
             // The additional axis is shifted by the same fraction of its range as the main axis
             // has been panned, so every axis stays aligned to the same grid. Example: main axis
             // 0..100 panned to start at 20, additional axis 0..10 with range 10, gives a start of
             // 0 + 20 * 10 / 100 = 2.
-            double yAxisMin = yAxis.Min + ((_mainYAxisMin - Properties.MainYAxis.Min) * yAxis.Range / Properties.MainYAxis.Range);
+            double yAxisMin = yAxis.Min + ((_mainYAxisMin - Properties.MainYAxis.Min) * yAxis.Range / Math.Max(Properties.MainYAxis.Range, 1));
             double yAxisMax = yAxisMin + currentRange;
 
             return new ChartYAxisDetails(yAxis.Number, yAxisMin, yAxisMax);
@@ -520,11 +523,11 @@ namespace Wpf.Controls
 
                 foreach (ChartYAxis yAxis in Properties.YAxes.Where(x => x.Number != 1))
                 {
-                    double yAxisRange = yAxis.Range / _scale;
+                    double yAxisRange = Math.Max(yAxis.Range, 1) / _scale;
                     vLabelStep = yAxisRange / numberOfHorizontalGridLines;
 
-                    // This uses the initial main range as the divisor, while ScaleYAxis uses the
-                    // configured range; the two agree only when that range is at least 1.
+                    // The initial main range is the configured range taken as at least 1, the same
+                    // divisor that ScaleYAxis uses.
                     double yAxisMin = yAxis.Min + ((_mainYAxisMin - Properties.MainYAxis.Min) * yAxis.Range / _initialMainYAxisRange);
 
                     // Each additional axis is placed to the right of the previous one, offset by

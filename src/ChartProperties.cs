@@ -76,15 +76,17 @@ public class ChartProperties
         int origXMin = XMin;
         int origXMax = XMax;
 
-        // The minimum is always replaced; allowScaleDown applies only to the maximum. For example,
-        // min 47 gives 44.65, which truncates to 44 and rounds to 40.
+        // The minimum is always replaced; allowScaleDown applies only to the maximum. The margin of
+        // 5% is taken away from zero for negative values too. For example, min 47 gives 44.65,
+        // which rounds down to 40, and min -47 gives -49.35, which rounds down to -50.
         if (scaleMin)
-            XMin = RoundDownNearest10((int)(min * 0.95));
+            XMin = RoundDownNearest10(min - Math.Abs(min) * 0.05);
 
         if (scaleMax)
         {
-            // For example, max 93 gives 97.65, which truncates to 97 and rounds to 100.
-            int setXMax = RoundToNearest10((int)(max * 1.05));
+            // For example, max 93 gives 97.65, which rounds up to 100, and max -47 gives -44.65,
+            // which rounds up to -40.
+            int setXMax = RoundToNearest10(max + Math.Abs(max) * 0.05);
             // The maximum may always grow. It shrinks only when allowScaleDown is set.
             if (setXMax > XMax || (allowScaleDown && setXMax < XMax))
                 XMax = setXMax;
@@ -107,11 +109,11 @@ public class ChartProperties
         double origYMax = YAxes.Single(x => x.Number == axisNumber).Max;
 
         if (scaleMin)
-            YAxes.Single(x => x.Number == axisNumber).Min = RoundDownNearest10((int)(min * 0.95));
+            YAxes.Single(x => x.Number == axisNumber).Min = RoundDownNearest10(min - Math.Abs(min) * 0.05);
 
         if (scaleMax)
         {
-            int setYMax = RoundToNearest10((int)(max * 1.05));
+            int setYMax = RoundToNearest10(max + Math.Abs(max) * 0.05);
             if (setYMax > YAxes.Single(x => x.Number == axisNumber).Max || (allowScaleDown && setYMax < YAxes.Single(x => x.Number == axisNumber).Max))
                 YAxes.Single(x => x.Number == axisNumber).Max = setYMax;
         }
@@ -129,23 +131,22 @@ public class ChartProperties
     }
 
     /// <summary>
-    /// Rounds the magnitude up to a multiple of 10, away from zero: 97 becomes 100, -97 becomes
-    /// -100, and 90 stays 90.
+    /// Rounds up to a multiple of 10, so the result is never below the value: 97 becomes 100,
+    /// 0.5 becomes 10, -97 becomes -90, and 90 stays 90.
     /// </summary>
-    private int RoundToNearest10(int value)
+    private int RoundToNearest10(double value)
     {
-        int sign = Math.Sign(value);
-        double result = Math.Ceiling(Math.Abs(value / 10D));
-        return (int)(sign * result * 10);
+        double result = Math.Ceiling(value / 10D);
+        return (int)(result * 10);
     }
 
     /// <summary>
-    /// Rounds the magnitude down, toward zero: 44 becomes 40 and -44 becomes -40.
+    /// Rounds down to a multiple of 10, so the result is never above the value: 44 becomes 40 and
+    /// -44 becomes -50.
     /// </summary>
-    private int RoundDownNearest10(int value)
+    private int RoundDownNearest10(double value)
     {
-        int sign = Math.Sign(value);
-        double result = Math.Floor(Math.Abs(value / 10D));
-        return (int)(sign * result * 10);
+        double result = Math.Floor(value / 10D);
+        return (int)(result * 10);
     }
 }

@@ -63,9 +63,12 @@ namespace Wpf.Controls
         private static void OnValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var gauge = d as Gauge;
-            // This needs DrawGauge to have run first, because the needle and value text are
-            // created there.
-            gauge.SetValue((decimal)e.NewValue);
+            // The needle and value text are created by DrawGauge, which applies a Value set
+            // before it.
+            if (gauge._needle != null)
+            {
+                gauge.SetValue((decimal)e.NewValue);
+            }
         }
 
 
@@ -81,8 +84,12 @@ namespace Wpf.Controls
         private static void OnEnableNeedle2Changed(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var gauge = d as Gauge;
-            // _needle2 exists only after DrawGauge. Hidden keeps the needle in the layout but not
-            // drawn.
+            // _needle2 exists only after DrawGauge, which applies EnableNeedle2 then. Hidden keeps
+            // the needle in the layout but not drawn.
+            if (gauge._needle2 == null)
+            {
+                return;
+            }
             gauge.SetNeedle2Visibility((bool)e.NewValue);
             // A Needle2Value set while the needle was disabled is applied now.
             if ((bool)e.NewValue)
@@ -111,9 +118,9 @@ namespace Wpf.Controls
         private static void OnNeedle2ValueChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var gauge = d as Gauge;
-            // A change made while needle 2 is disabled is applied when it is enabled. The guard
-            // also keeps a value set before DrawGauge away from a needle that does not exist yet.
-            if (gauge.EnableNeedle2)
+            // A change made while needle 2 is disabled, or before DrawGauge, is applied when the
+            // needle is enabled or drawn.
+            if (gauge.EnableNeedle2 && gauge._needle2 != null)
             {
                 gauge.SetNeelde2Value((decimal)e.NewValue);
             }
@@ -205,6 +212,14 @@ namespace Wpf.Controls
             DrawNeedle2();
             DrawNeedle();
             DrawValue(0);
+
+            // The new needles start at MinValue, so the current values are applied again.
+            SetValue(Value);
+            if (EnableNeedle2)
+            {
+                SetNeedle2Visibility(true);
+                SetNeelde2Value(Needle2Value);
+            }
 
             if (ShowNumber)
             {
@@ -572,8 +587,8 @@ namespace Wpf.Controls
 
             // This is the label step in divided units. For example, a range of 100, divider 1 and
             // 11 ticks gives steps of 10.
-            double majorTick = (double)(_scaleRange / Properties.ScaleValueDevider) / (Properties.NumberOfMajorTicks - 1);
-            int currentNumber = Properties.MinValue / Properties.ScaleValueDevider;
+            double majorTick = (double)_scaleRange / Properties.ScaleValueDevider / (Properties.NumberOfMajorTicks - 1);
+            double currentNumber = (double)Properties.MinValue / Properties.ScaleValueDevider;
             for (int i = 0; i < Properties.NumberOfMajorTicks; i++)
             {
                 double angle = _majorTicksStartAngle - (i * _majorTicksAngleInterval);

@@ -90,7 +90,7 @@ public partial class Pagination : UserControl
 
     /// <summary>
     /// Only odd counts are accepted, so the current page can sit in the middle with equal pages on
-    /// either side; an even value throws.
+    /// either side; an even value throws. An odd value rebuilds the buttons.
     /// </summary>
     private static void OnNumberOfDisplayedPagesChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
     {
@@ -101,6 +101,7 @@ public partial class Pagination : UserControl
                 throw new ArgumentException("NumberOfDisplayedPages property on Pagination must be an odd number!");
             }
         }
+        ((Pagination)d).Update();
     }
 
     public Style ButtonStyle

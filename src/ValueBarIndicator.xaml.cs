@@ -83,7 +83,7 @@ public partial class ValueBarIndicator : UserControl
         nameof(LabelFontSize),
         typeof(int),
         typeof(ValueBarIndicator),
-        new PropertyMetadata(28));
+        new PropertyMetadata(28, (d, e) => ((ValueBarIndicator)d).SetValueLabelMinWidth()));
 
     public static readonly DependencyProperty UnitsProperty = DependencyProperty.Register(
         nameof(Units),
@@ -148,8 +148,8 @@ public partial class ValueBarIndicator : UserControl
     public ValueBarIndicator()
     {
         InitializeComponent();
-        // Runs once, before any values from markup or bindings are applied, so the measured width
-        // uses the LabelFontSize in effect at construction, normally the default 28.
+        // Runs before any values from markup or bindings are applied, for the default
+        // LabelFontSize; a later LabelFontSize measures again.
         SetValueLabelMinWidth();
     }
 
@@ -329,7 +329,8 @@ public partial class ValueBarIndicator : UserControl
     /// </summary>
     public void SetBarWidth()
     {
-        double position = GetPosition(Value);
+        // A value below MinValue gives an empty bar, since a width cannot be negative.
+        double position = Math.Max(GetPosition(Value), 0);
 
         if (EnableAnimation)
         {
@@ -343,17 +344,18 @@ public partial class ValueBarIndicator : UserControl
         {
             bar.Width = position;
         }
-        referenceIndicator.LayoutTransform = new TranslateTransform(position, 0);
+        referenceIndicator.RenderTransform = new TranslateTransform(GetPosition(ReferenceValue) - 1, 0);
     }
 
     /// <summary>
-    /// Maps a value linearly onto the control's width. With MinValue 0, MaxValue 100 and Width 200,
-    /// a value of 25 gives 25 * 200 / 100 = 50. A MaxValue of zero returns 0 before the division.
+    /// Maps a value linearly onto the control's width, or its laid-out width when no Width is set.
+    /// With MinValue 0, MaxValue 100 and Width 200, a value of 25 gives 25 * 200 / 100 = 50. A
+    /// MaxValue of zero or equal to MinValue returns 0 before the division.
     /// </summary>
     private double GetPosition(decimal value)
     {
-        if (MaxValue == decimal.Zero) return 0;
-        return (double)((double)value - (double)MinValue) * Width 
+        if (MaxValue == decimal.Zero || MaxValue == MinValue) return 0;
+        return (double)((double)value - (double)MinValue) * (double.IsNaN(Width) ? ActualWidth : Width) 
                / ((double)MaxValue - (double)MinValue);
     }
 

@@ -63,7 +63,7 @@ public partial class ValueIndicator : UserControl
         nameof(LabelFontSize),
         typeof(int),
         typeof(ValueIndicator),
-        new PropertyMetadata(28));
+        new PropertyMetadata(28, (d, e) => ((ValueIndicator)d).SetInlineValueTextBlockMinWidth()));
 
     /// <summary>
     /// Defaults to "Nm", whereas ValueBarIndicator defaults to an empty string.
@@ -193,7 +193,7 @@ public partial class ValueIndicator : UserControl
     /// <summary>
     /// Three italic digits at LabelFontSize match the inline value text block's own font size, so
     /// its docked neighbours keep their place for values up to three digits. This runs from the
-    /// constructor, so a later LabelFontSize change does not re-measure.
+    /// constructor and again whenever LabelFontSize changes.
     /// </summary>
     private void SetInlineValueTextBlockMinWidth()
     {

@@ -178,8 +178,8 @@ namespace Wpf.Controls
             // Everything is rebuilt from Properties on each call, so call this again after
             // changing any property. The children are cleared first so that repeated calls do not
             // stack copies.
-            var outerRingRadious = _outerRingDiameter / 2;
-            _majorTicksRadius = outerRingRadious - 10;
+            var outerRingRadius = _outerRingDiameter / 2;
+            _majorTicksRadius = outerRingRadius - 10;
             _minorTicksRadius = _majorTicksRadius;
             _needleKnobDiameter = _outerRingDiameter * 0.05;
             _centerX = outerCanvas.Width / 2;
@@ -195,7 +195,7 @@ namespace Wpf.Controls
             _majorTicksStartAngle = 270 - ((360 - Properties.SweepAngle) / 2);
             _scaleRange = Properties.MaxValue - Properties.MinValue;
 
-            DrouwOuterRing();
+            DrawOuterRing();
 
             DrawMajorTicks();
             DrawMinorTicks();
@@ -329,14 +329,14 @@ namespace Wpf.Controls
                 Properties.ScaleValueDevider > 1 ?
                     $"{Properties.Units} x {Properties.ScaleValueDevider}" : Properties.Units;
 
-            TextBlock mainLabel = new()
+            TextBlock tempTextblock = new()
             {
                 Text = units,
                 FontSize = unitsFontSize,
                 FontWeight = FontWeights.Bold,
             };
-            mainLabel.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
-            mainLabel.Arrange(new Rect(mainLabel.DesiredSize));
+            tempTextblock.Measure(new Size(double.PositiveInfinity, double.PositiveInfinity));
+            tempTextblock.Arrange(new Rect(tempTextblock.DesiredSize));
 
             var unitsTextBlock = new TextBlock
             {
@@ -347,8 +347,8 @@ namespace Wpf.Controls
             };
 
 
-            Canvas.SetTop(unitsTextBlock, _outerRingDiameter * Properties.UnitsPosition - mainLabel.ActualHeight / 2);
-            Canvas.SetLeft(unitsTextBlock, _centerX - mainLabel.ActualWidth / 2);
+            Canvas.SetTop(unitsTextBlock, _outerRingDiameter * Properties.UnitsPosition - tempTextblock.ActualHeight / 2);
+            Canvas.SetLeft(unitsTextBlock, _centerX - tempTextblock.ActualWidth / 2);
 
             outerCanvas.Children.Add(unitsTextBlock);
 
@@ -400,15 +400,15 @@ namespace Wpf.Controls
             _innerCanvas.Children.Add(_needle);
 
             // The knob is added after the needle so it covers the pivot end.
-            var _needleKnob = new Ellipse { Width = _needleKnobDiameter, Height = _needleKnobDiameter};
-            _needleKnob.Fill = new SolidColorBrush(Properties.BackgroundColor);
-            _needleKnob.Stroke = new SolidColorBrush(Properties.TicksColor);
-            _needleKnob.StrokeThickness = 2;
+            var needleKnob = new Ellipse { Width = _needleKnobDiameter, Height = _needleKnobDiameter};
+            needleKnob.Fill = new SolidColorBrush(Properties.BackgroundColor);
+            needleKnob.Stroke = new SolidColorBrush(Properties.TicksColor);
+            needleKnob.StrokeThickness = 2;
 
-            Canvas.SetTop(_needleKnob, _centerY - _needleKnobDiameter / 2);
-            Canvas.SetLeft(_needleKnob, _centerX - _needleKnobDiameter / 2);
+            Canvas.SetTop(needleKnob, _centerY - _needleKnobDiameter / 2);
+            Canvas.SetLeft(needleKnob, _centerX - _needleKnobDiameter / 2);
 
-            _innerCanvas.Children.Add(_needleKnob);
+            _innerCanvas.Children.Add(needleKnob);
         }
 
         private void DrawNeedle2()
@@ -538,7 +538,7 @@ namespace Wpf.Controls
             outerCanvas.Children.Add(vLineOnCenter);
         }
 
-        private void DrouwOuterRing()
+        private void DrawOuterRing()
         {
             // חישוב נקודות ההתחלה והסוף על היקף המעגל
             double outerRingRadius = _outerRingDiameter / 2;
@@ -707,15 +707,15 @@ namespace Wpf.Controls
             outerCanvas.Children.Add(tick);
         }
 
-        private void DrawText(string text, int x, int y)
+        private void DrawText(string text, int top, int left)
         {
             var t = new TextBlock
             {
                 Text = text,
                 Foreground = new SolidColorBrush(Properties.ScaleColor)
             };
-            Canvas.SetTop(t, x);
-            Canvas.SetLeft(t, y);
+            Canvas.SetTop(t, top);
+            Canvas.SetLeft(t, left);
 
             outerCanvas.Children.Add(t);
         }

@@ -679,14 +679,12 @@ namespace Wpf.Controls
 
         private void DrawTick(double angle, double tickLength, double tickWidth, double outerRadius)
         {
-            var width = tickWidth;
-            var height = tickLength;
-            // Height and Width are deliberately crossed: the bar is laid along X with its
-            // thickness on Y before rotation.
+            // The bar is laid along X, its length as Width and its thickness as Height, before
+            // rotation.
             var tick = new Rectangle
             {
-                Height = width,
-                Width = height
+                Height = tickWidth,
+                Width = tickLength
             };
 
             tick.Fill = new SolidColorBrush(Properties.TicksColor);
@@ -694,14 +692,14 @@ namespace Wpf.Controls
             {
                 Children = new TransformCollection
                 {
-                     new RotateTransform(180-angle, 0, width / 2),
+                     new RotateTransform(180-angle, 0, tickWidth / 2),
                      new TranslateTransform(GetTranslateX(angle, outerRadius),GetTranslateY(angle, outerRadius))
                 }
             };
 
-            // Top is offset by half the thickness so the rotation pivot (0, width/2) lands on the
-            // gauge centre.
-            Canvas.SetTop(tick, _centerY - width / 2);
+            // Top is offset by half the thickness so the rotation pivot (0, tickWidth/2) lands on
+            // the gauge centre.
+            Canvas.SetTop(tick, _centerY - tickWidth / 2);
             Canvas.SetLeft(tick, _centerX);
 
             outerCanvas.Children.Add(tick);

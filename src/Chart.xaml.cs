@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
@@ -142,9 +141,6 @@ namespace Wpf.Controls
 
         public void DrawChartArea()
         {
-            Stopwatch sw = new();
-            sw.Start();
-
             outerCanvas.Children.Clear();
 
             _chartLines = [];
@@ -185,7 +181,7 @@ namespace Wpf.Controls
 
             // Ranges are forced to at least 1 so the pixel conversions in GetXPos and GetYPos
             // never divide by zero for empty or single-value data.
-            _initialXRange = _xRange = Math.Max((float)(Properties.XMax - Properties.XMin), 1);
+            _initialXRange = _xRange = Math.Max(Properties.XMax - Properties.XMin, 1);
             _initialMainYAxisRange = _mainYAxisRange = Math.Max(Properties.MainYAxis.Range, 1);
 
             // The outer clipping canvas receives wheel events and acts as the coordinate reference
@@ -236,8 +232,6 @@ namespace Wpf.Controls
             }
 
             DrawChartMarkers(Properties.Markers, 1);
-
-            sw.Stop();
         }
 
         public void ChangeScale(double scale, double orientationPointX)
@@ -288,9 +282,6 @@ namespace Wpf.Controls
 
         private void RedrawChart()
         {
-            Stopwatch sw = new();
-            sw.Start();
-
             // The clipping canvas is re-added after clearing because it is reused across redraws,
             // while axes, labels and legends are rebuilt from scratch.
             outerCanvas.Children.Clear();
@@ -346,8 +337,6 @@ namespace Wpf.Controls
             }
 
             DrawChartMarkers(Properties.Markers, 1);
-
-            sw.Stop();
         }
 
         private void CalculateAdditionalYAxesDetails()
@@ -519,7 +508,7 @@ namespace Wpf.Controls
 
             if (Properties.ChartLines.Any(x => x.YAxisNumber != 1))
             {
-                int cummulatedWidth = 0;
+                int cumulatedWidth = 0;
 
                 foreach (ChartYAxis yAxis in Properties.YAxes.Where(x => x.Number != 1))
                 {
@@ -532,8 +521,8 @@ namespace Wpf.Controls
 
                     // Each additional axis is placed to the right of the previous one, offset by
                     // that axis's total width plus a 5 pixel gap, matching DrawYaxes.
-                    int posX = _canvasPadLeft + _chartWidth + 15 + cummulatedWidth;
-                    cummulatedWidth += (int)_additionalYAxes[yAxis.Number].TotalWidth + 5;
+                    int posX = _canvasPadLeft + _chartWidth + 15 + cumulatedWidth;
+                    cumulatedWidth += (int)_additionalYAxes[yAxis.Number].TotalWidth + 5;
 
                     decimals = yAxisRange > 100 ? 0 : 1;
                     for (int i = 0; i <= numberOfHorizontalGridLines; i++)
@@ -751,13 +740,13 @@ namespace Wpf.Controls
 
             if (Properties.ChartLines.Any(x => x.YAxisNumber != 1))
             {
-                int cummulatedWidth = 0;
+                int cumulatedWidth = 0;
                 foreach (ChartYAxis yAxis in Properties.YAxes.Where(x => x.Number != 1))
                 {
-                    int x = _canvasPadLeft + _chartWidth + cummulatedWidth;
+                    int x = _canvasPadLeft + _chartWidth + cumulatedWidth;
                     DrawLine(outerCanvas, x, _canvasPadTop + _chartHeight, x, _canvasPadTop, stroke: this.Foreground);
 
-                    cummulatedWidth += (int)_additionalYAxes[yAxis.Number].TotalWidth + 5;
+                    cumulatedWidth += (int)_additionalYAxes[yAxis.Number].TotalWidth + 5;
                 }
             }
         }
@@ -859,7 +848,7 @@ namespace Wpf.Controls
 
             // Example: height 300 and range 50 gives 6 pixels per unit; the value is then flipped
             // because canvas y grows downward.
-            double pixelsInYUnits = _chartHeight / (double)yAxisDetails.Range;
+            double pixelsInYUnits = _chartHeight / yAxisDetails.Range;
             double valuePosition = (value - yAxisDetails.Min) * pixelsInYUnits;
 
             return _chartHeight - (int)valuePosition;
@@ -867,21 +856,21 @@ namespace Wpf.Controls
 
         private double GetX(int positionX)
         {
-            return _xMin + ((double)positionX * _xRange / _chartWidth);
+            return _xMin + (positionX * _xRange / _chartWidth);
         }
 
         private double GetY(int positionY)
         {
             // This inverse always uses the main axis; the overload with an axis number serves the
             // additional axes.
-            return _mainYAxisMin + _mainYAxisRange - ((double)positionY * _mainYAxisRange / _chartHeight);
+            return _mainYAxisMin + _mainYAxisRange - (positionY * _mainYAxisRange / _chartHeight);
         }
 
         private double GetY(int yAxisNumber, int positionY)
         {
             var yAxisDetails = _additionalYAxes[yAxisNumber];
 
-            return yAxisDetails.Min + yAxisDetails.Range - ((double)positionY * yAxisDetails.Range / _chartHeight);
+            return yAxisDetails.Min + yAxisDetails.Range - (positionY * yAxisDetails.Range / _chartHeight);
         }
 
         private void ChartClippingCanvas_MouseWheel(object sender, MouseWheelEventArgs e)

@@ -308,7 +308,7 @@ public partial class ValueBarIndicator : UserControl
             valueBarIndicator.grid.RowDefinitions[0].Height = new GridLength(0, GridUnitType.Pixel);
             valueBarIndicator.grid.RowDefinitions[1].Height = new GridLength(1, GridUnitType.Star);
 
-            Grid.SetRow(valueBarIndicator.rectangle1, 1);
+            Grid.SetRow(valueBarIndicator.barBackground, 1);
             Grid.SetRow(valueBarIndicator.bar, 1);
             Grid.SetRow(valueBarIndicator.referenceIndicator, 1);
         }
@@ -317,7 +317,7 @@ public partial class ValueBarIndicator : UserControl
             valueBarIndicator.grid.RowDefinitions[0].Height = new GridLength(1, GridUnitType.Star);
             valueBarIndicator.grid.RowDefinitions[1].Height = new GridLength(1, GridUnitType.Auto);
 
-            Grid.SetRow(valueBarIndicator.rectangle1, 0);
+            Grid.SetRow(valueBarIndicator.barBackground, 0);
             Grid.SetRow(valueBarIndicator.bar, 0);
             Grid.SetRow(valueBarIndicator.referenceIndicator, 0);
         }
@@ -355,7 +355,7 @@ public partial class ValueBarIndicator : UserControl
     private double GetPosition(decimal value)
     {
         if (MaxValue == decimal.Zero || MaxValue == MinValue) return 0;
-        return (double)((double)value - (double)MinValue) * (double.IsNaN(Width) ? ActualWidth : Width) 
+        return ((double)value - (double)MinValue) * (double.IsNaN(Width) ? ActualWidth : Width) 
                / ((double)MaxValue - (double)MinValue);
     }
 
